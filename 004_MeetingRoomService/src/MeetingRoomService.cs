@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.ServiceModel;
 using System.Threading;
 using Microsoft.Rtc.Collaboration;
 using Microsoft.Rtc.Collaboration.ConferenceManagement;
@@ -7,6 +8,7 @@ using Microsoft.Rtc.Signaling;
 
 namespace MeetingRoomService
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class MeetingRoomService : IMeetingRoomService
     {
         #region 接口实现方法
