@@ -3,8 +3,6 @@ using System.ServiceModel;
 using System.Text;
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.WebPartPages;
-using Microsoft.SharePoint.Utilities;
-using Microsoft.SharePoint.Security;
 
 namespace alveZa
 {
@@ -238,10 +236,10 @@ namespace alveZa
                     break;
 
                 case "contribute":
-                    roleDefinition = (GetRole(roleCollection, "contribute") != null) ? GetRole(roleCollection, "contribute") : GetRole(roleCollection, "参与讨论");
+                    roleDefinition = (GetRole(roleCollection, "Contribute") != null) ? GetRole(roleCollection, "Contribute") : GetRole(roleCollection, "参与讨论");
                     break;
                 case "Contribute":
-                    roleDefinition = (GetRole(roleCollection, "contribute") != null) ? GetRole(roleCollection, "contribute") : GetRole(roleCollection, "参与讨论");
+                    roleDefinition = (GetRole(roleCollection, "Contribute") != null) ? GetRole(roleCollection, "Contribute") : GetRole(roleCollection, "参与讨论");
                     break;
 
                 case "Read":

@@ -1,9 +1,7 @@
 using System.Web;
 using System.Web.SessionState;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Client;
 using System.Data.SqlClient;
-using Microsoft.SharePoint.Utilities;
 
 namespace alveZa
 {

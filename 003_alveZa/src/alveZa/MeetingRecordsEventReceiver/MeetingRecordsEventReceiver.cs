@@ -1,9 +1,6 @@
 using System;
 using System.Security.Permissions;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Security;
-using Microsoft.SharePoint.Utilities;
-using Microsoft.SharePoint.Workflow;
 using System.Collections.Generic;
 namespace alveZa.MeetingRecordsEventReceiver
 {

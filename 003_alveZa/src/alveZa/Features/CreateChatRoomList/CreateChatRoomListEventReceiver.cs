@@ -2,8 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Administration;
-using Microsoft.SharePoint.Security;
 
 namespace alveZa.Features.CreateChatRoomList
 {

@@ -2,9 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Administration;
-using Microsoft.SharePoint.Security;
-using Microsoft.SharePoint.Workflow;
 
 namespace alveZa.Features.hzWebdefination
 {

@@ -3,10 +3,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Security;
 using Microsoft.SharePoint.WebControls;
 using Microsoft.SharePoint.WebPartPages;
-using Microsoft.SharePoint.Client;
 using System.Data.SqlClient;
 
 namespace alveZa.Layouts.alveZa

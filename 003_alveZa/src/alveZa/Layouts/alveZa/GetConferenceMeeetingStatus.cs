@@ -3,7 +3,6 @@ using System.Web.Script.Serialization;
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.WebControls;
 using Microsoft.SharePoint.WebPartPages;
-using Microsoft.SharePoint.Linq;
 using System.ServiceModel;
 
 
