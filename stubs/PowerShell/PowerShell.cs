@@ -263,7 +263,7 @@ namespace System.Management.Automation.Runspaces
             Parameters = new CommandParameterCollection();
         }
 
-        public string CommandText { get; private set; }
+        internal string CommandText { get; private set; }
 
         public CommandParameterCollection Parameters { get; private set; }
     }

@@ -91,16 +91,14 @@ namespace Microsoft.SharePoint
             RoleDefinitions = new SPRoleDefinitionCollection();
         }
 
-        public SPSite Site { get; private set; }
+        internal SPSite Site { get; private set; }
 
-        public string Url { get; private set; }
-
-        public string ServerRelativeUrl
+        internal string ServerRelativeUrl
         {
             get { return new Uri(Url).AbsolutePath; }
         }
 
-        public string Title { get; set; }
+        public string Url { get; private set; }
 
         public uint Language { get; set; }
 
@@ -181,7 +179,6 @@ namespace Microsoft.SharePoint
         public SPWeb Add(string strWebUrl, string strTitle, string strDescription, uint nLCID, SPWebTemplate WebTemplate, bool useUniquePermissions, bool bConvertIfThere)
         {
             SPWeb web = new SPWeb(parent.Site, parent.Url + "/" + strWebUrl.Trim('/'), nLCID);
-            web.Title = strTitle;
             foreach (string listTitle in WebTemplate.ListTitles)
             {
                 web.Lists.Create(listTitle, SPListTemplateType.GenericList);
@@ -715,7 +712,7 @@ namespace Microsoft.SharePoint.Publishing
 
     public class PortalNavigation
     {
-        public PortalNavigation()
+        internal PortalNavigation()
         {
             GlobalIncludePages = true;
             CurrentIncludePages = true;

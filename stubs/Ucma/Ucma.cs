@@ -51,7 +51,7 @@ namespace Microsoft.Rtc.Collaboration
             OwnerUri = ownerUri;
         }
 
-        public string OwnerUri { get; private set; }
+        internal string OwnerUri { get; private set; }
 
         public NetworkCredential Credential { get; set; }
 
