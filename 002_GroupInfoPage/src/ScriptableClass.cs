@@ -21,6 +21,8 @@ namespace GroupInfoPage
     {
         private bool executedStartConversation_Callback = false;
 
+        private string[] startConversationUsers = null;
+
         [ScriptableMember]
         public void ShowAlertPopup(string message)
         {
@@ -136,6 +138,9 @@ namespace GroupInfoPage
 
             LogMessageToHtmlWindow("Before calling BeginStartConversation");
             executedStartConversation_Callback = false;
+            // The callback runs off the UI thread, where RootVisual can't be read, so the users to
+            // add are taken here.
+            startConversationUsers = ((MainPage)Application.Current.RootVisual).lyncUsers;
             try
             {
                 lyncConference = "conf:sip:" + parts[1] + "@" + parts[0] + ";gruu;opaque=app:conf:focus:id:" + ids[0] + "?";
@@ -165,7 +170,7 @@ namespace GroupInfoPage
             System.Threading.Thread.Sleep(5000);
 
             LogMessageToHtmlWindow("devuser:start loop the lync users");
-            string[] liveIdParticipants = ((MainPage)Application.Current.RootVisual).lyncUsers;
+            string[] liveIdParticipants = startConversationUsers;
 
             // Entries must use the same URI form as the client, including any scheme prefix, or
             // the current user is not skipped.
@@ -208,6 +213,13 @@ namespace GroupInfoPage
         /// </summary>
         public static void LogMessageToHtmlWindow(object message, params object[] values)
         {
+            // HtmlPage works only on the UI thread, so a call from another thread, such as
+            // StartConversation_Callback, is queued there.
+            if (!Deployment.Current.Dispatcher.CheckAccess())
+            {
+                Deployment.Current.Dispatcher.BeginInvoke(() => LogMessageToHtmlWindow(message, values));
+                return;
+            }
 
             // first check to see if console.log exists, if not then just get out of here
             HtmlWindow window = HtmlPage.Window;
@@ -232,8 +244,8 @@ namespace GroupInfoPage
                 // The "u" pattern appends Z but does not convert the local time.
                 var output = string.Format("{0} - {1}", date.ToString("u"), string.Format(message.ToString(), values));
 
-                // call console.log, however if we're coming from a different thread
-                // we need to "marshal" the call to the UI thread so do that here if necessary
+                // call console.log; a call from another thread was already queued to the UI
+                // thread above
                 var logger = window.Eval("sllog") as ScriptObject;
                 if (logger != null)
                 {
