@@ -471,6 +471,8 @@ namespace Microsoft.SharePoint
 
     public class SPFile
     {
+        private SPFileLevel levelBeforeCheckOut;
+
         internal SPFile()
         {
             Level = SPFileLevel.Published;
@@ -480,7 +482,13 @@ namespace Microsoft.SharePoint
 
         public void CheckOut()
         {
+            levelBeforeCheckOut = Level;
             Level = SPFileLevel.Checkout;
+        }
+
+        public void UndoCheckOut()
+        {
+            Level = levelBeforeCheckOut;
         }
 
         public void CheckIn(string comment)

@@ -166,19 +166,22 @@ namespace alveZa.Tests
         }
 
         [Fact]
-        public void RemoveSiteDeletesWebAndIgnoresMissingOne()
+        public void RemoveSiteDeletesWebAndCreateSiteAddsOnlyMissingOne()
         {
             SPSite site = NewSite();
+            site.GetWebTemplates(0).Add(new SPWebTemplate("STS#0", false, "Documents"));
             site.RootWeb.Webs.Add("weekly", "Weekly", "", 1033, new SPWebTemplate("STS#0", false), false, false);
-            site.RootWeb.Webs.Add("daily", "Daily", "", 1033, new SPWebTemplate("STS#0", false), false, false);
+            SPWeb daily = site.RootWeb.Webs.Add("daily", "Daily", "", 1033, new SPWebTemplate("STS#0", false), false, false);
 
             Helper.RemoveSite("http://sp/weekly", site);
             Helper.CreateSite("http://sp/daily", site, "STS#0");
+            Helper.CreateSite("http://sp/monthly", site, "STS#0");
             Helper.RemoveSite("http://sp/weekly", site);
 
             Assert.False(site.OpenWeb("weekly").Exists);
-            Assert.False(site.OpenWeb("daily").Exists);
-            Assert.Empty(site.RootWeb.Webs);
+            Assert.Same(daily, site.OpenWeb("daily"));
+            Assert.Equal("Documents", Assert.Single(site.OpenWeb("monthly").Lists).Title);
+            Assert.Equal(2, site.RootWeb.Webs.Count);
         }
 
         [Fact]

@@ -14,27 +14,29 @@ namespace alveZa
 
             // The new web is always added under the root web, using the current thread culture as
             // its language.
-            SPWeb newweb = site.RootWeb.Webs.Add(url, title, title, Convert.ToUInt32(System.Globalization.CultureInfo.CurrentCulture.LCID), template, false, false);
-            newweb.Update();
-            // The template must provide a list named MeetingRecords, or this call throws and the
-            // new web remains created.
-            AddColumnToMeetingRecords(newweb);
-            // Navigation is hidden only when the template produced a publishing web.
-            if (Microsoft.SharePoint.Publishing.PublishingWeb.IsPublishingWeb(newweb))
+            using (SPWeb newweb = site.RootWeb.Webs.Add(url, title, title, Convert.ToUInt32(System.Globalization.CultureInfo.CurrentCulture.LCID), template, false, false))
             {
-                Microsoft.SharePoint.Publishing.PublishingWeb pWeb = Microsoft.SharePoint.Publishing.PublishingWeb.GetPublishingWeb(
-                        newweb);
-                pWeb.IncludePagesInNavigation = false;
-                pWeb.IncludeSubSitesInNavigation = false;
-                pWeb.IncludeInCurrentNavigation = false;
-                pWeb.IncludeInGlobalNavigation = false;
+                newweb.Update();
+                // The template must provide a list named MeetingRecords, or this call throws and
+                // the new web remains created.
+                AddColumnToMeetingRecords(newweb);
+                // Navigation is hidden only when the template produced a publishing web.
+                if (Microsoft.SharePoint.Publishing.PublishingWeb.IsPublishingWeb(newweb))
+                {
+                    Microsoft.SharePoint.Publishing.PublishingWeb pWeb = Microsoft.SharePoint.Publishing.PublishingWeb.GetPublishingWeb(
+                            newweb);
+                    pWeb.IncludePagesInNavigation = false;
+                    pWeb.IncludeSubSitesInNavigation = false;
+                    pWeb.IncludeInCurrentNavigation = false;
+                    pWeb.IncludeInGlobalNavigation = false;
 
-                pWeb.Navigation.GlobalIncludePages = false;
-                pWeb.Navigation.CurrentIncludePages = false;
-                pWeb.Web.AllowUnsafeUpdates = true;
-                pWeb.Update();
+                    pWeb.Navigation.GlobalIncludePages = false;
+                    pWeb.Navigation.CurrentIncludePages = false;
+                    pWeb.Web.AllowUnsafeUpdates = true;
+                    pWeb.Update();
+                }
+                return newweb.Url;
             }
-            return newweb.Url;
         }
 
         public static void RemoveSite(string url, SPSite site)
@@ -56,15 +58,14 @@ namespace alveZa
 
         public static void CreateSite(string url, SPSite site, string template)
         {
-            // Despite its name, this method only deletes an existing web at the URL; the template
-            // argument is not used.
+            // Adds a web from the named template under the root web; an existing web at the URL
+            // is kept as it is.
             url = url.Replace(site.Url, "");
             using (var web = site.OpenWeb(url))
             {
-                if (web.Exists)
+                if (!web.Exists)
                 {
-                    web.Delete();
-                    web.Update();
+                    site.RootWeb.Webs.Add(url.Trim('/'), url.Trim('/'), "", Convert.ToUInt32(System.Globalization.CultureInfo.CurrentCulture.LCID), GetSiteTemplateByName(template, site), false, false).Dispose();
                 }
             }
         }
@@ -147,9 +148,11 @@ namespace alveZa
         {
 
             SPLimitedWebPartManager manager = null;
+            bool checkedOut = false;
             try
             {
                 web.GetFile(pageUrl).CheckOut();
+                checkedOut = true;
                 manager = web.GetLimitedWebPartManager(pageUrl, System.Web.UI.WebControls.WebParts.PersonalizationScope.Shared);
                 var list = web.Lists[listName];
 
@@ -196,11 +199,17 @@ namespace alveZa
                 }
 
                 web.GetFile(pageUrl).CheckIn("system update");
+                checkedOut = false;
                 web.GetFile(pageUrl).Publish("system update");
 
             }
             catch (Exception e)
             {
+                // A page that this call checked out is not left checked out.
+                if (checkedOut)
+                {
+                    web.GetFile(pageUrl).UndoCheckOut();
+                }
                 // Rethrowing with only the message drops the original exception type and stack
                 // trace.
                 throw new Exception(e.Message);

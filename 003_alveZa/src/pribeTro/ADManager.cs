@@ -8,8 +8,8 @@ using alveZa;
 namespace pribeTro
 {
     /// <summary>
-    /// Writes go through DirectoryEntry objects that are never disposed, except in the member
-    /// methods, which call Close.
+    /// The DirectoryEntry objects of DeleteGroup are never disposed; the other methods dispose
+    /// those that they don't return.
     /// </summary>
     class ADManager
     {
@@ -29,19 +29,21 @@ namespace pribeTro
             {
                 try
                 {
-                    DirectoryEntry newOU = new DirectoryEntry("LDAP://" + ouPath);
-                    DirectoryEntry newGroup = newOU.Children.Add("CN=" + name, "group");
+                    using (DirectoryEntry newOU = new DirectoryEntry("LDAP://" + ouPath))
+                    using (DirectoryEntry newGroup = newOU.Children.Add("CN=" + name, "group"))
+                    {
+                        newGroup.Properties["sAmAccountName"].Value = name;
+                        // 0x80000008 is the security flag plus the universal group scope. unchecked
+                        // is needed because the value is above int.MaxValue.
+                        newGroup.Properties["groupType"].Value = unchecked((int)0x80000008);
 
-                    newGroup.Properties["sAmAccountName"].Value = name;
-                    // 0x80000008 is the security flag plus the universal group scope. unchecked is
-                    // needed because the value is above int.MaxValue.
-                    newGroup.Properties["groupType"].Value = unchecked((int)0x80000008);
-
-                    newGroup.CommitChanges();
+                        newGroup.CommitChanges();
+                    }
                 }
                 catch (System.Exception ex)
                 {
                     System.Console.WriteLine(ex.Message.ToString());
+                    throw;
                 }
             }
             else
@@ -100,12 +102,14 @@ namespace pribeTro
                 if (userDN.Length == 2) {
                     userDn = userDN[1];
                 }
-                DirectoryEntry myGroup = new DirectoryEntry("LDAP://" + groupDn);
-                // Adding a member that is already present makes CommitChanges throw. That
-                // exception is caught and logged, not propagated.
-                myGroup.Properties["member"].Add(userDn);
-                myGroup.CommitChanges();
-                myGroup.Close();
+                using (DirectoryEntry myGroup = new DirectoryEntry("LDAP://" + groupDn))
+                {
+                    // Adding a member that is already present makes CommitChanges throw. That
+                    // exception is caught and logged, not propagated.
+                    myGroup.Properties["member"].Add(userDn);
+                    myGroup.CommitChanges();
+                    myGroup.Close();
+                }
             }
             catch (DirectoryServicesCOMException e)
             {
@@ -130,11 +134,13 @@ namespace pribeTro
                     userDn = userDN[1];
                 }
 
-                DirectoryEntry myGroup = new DirectoryEntry("LDAP://" + groupDn);
-                // Removing a DN that is not a member also throws on commit and is logged.
-                myGroup.Properties["member"].Remove(userDn);
-                myGroup.CommitChanges();
-                myGroup.Close();
+                using (DirectoryEntry myGroup = new DirectoryEntry("LDAP://" + groupDn))
+                {
+                    // Removing a DN that is not a member also throws on commit and is logged.
+                    myGroup.Properties["member"].Remove(userDn);
+                    myGroup.CommitChanges();
+                    myGroup.Close();
+                }
             }
             catch (DirectoryServicesCOMException e)
             {
@@ -151,11 +157,15 @@ namespace pribeTro
         /// <returns>搜索结果：DirectoryEntry</returns>
         public DirectoryEntry SearchADByAlias(string alias, string domainName) {
             String ADPath = "LDAP://" + domainName;
-            SearchResult result = new DirectorySearcher(ADPath)
+            SearchResult result;
+            using (DirectorySearcher searcher = new DirectorySearcher(ADPath)
             {
                 Filter = "(sAMAccountName=" + EscapeLdapFilterValue(alias) + ")", //查找条件过滤
                 SearchScope = SearchScope.Subtree //检索的范围
-            }.FindOne();
+            })
+            {
+                result = searcher.FindOne();
+            }
 
             //如果在改域中未找到结果，则到所有域中查找
             if (result == null)
@@ -164,7 +174,10 @@ namespace pribeTro
                 var list = new List<string>();
                 foreach (Domain domain in domains)
                 {
-                    list.Add(domain.GetDirectoryEntry().Path);
+                    using (DirectoryEntry domainEntry = domain.GetDirectoryEntry())
+                    {
+                        list.Add(domainEntry.Path);
+                    }
                 }
                 return SearchADByAliasInDomains(alias, list);
             }
@@ -183,11 +196,15 @@ namespace pribeTro
         /// <returns>搜索结果：DirectoryEntry</returns>
         public DirectoryEntry SearchADByAliasInDomains(string alias, List<string> domainsName) {
             foreach (string domainName in domainsName) {
-                DirectoryEntry startEntry = new DirectoryEntry(domainName);
-                SearchResult result = new DirectorySearcher(startEntry)
+                SearchResult result;
+                using (DirectoryEntry startEntry = new DirectoryEntry(domainName))
+                using (DirectorySearcher searcher = new DirectorySearcher(startEntry)
                 {
                     Filter = "(sAMAccountName=" + EscapeLdapFilterValue(alias) + ")" //查找条件过滤
-                }.FindOne();
+                })
+                {
+                    result = searcher.FindOne();
+                }
                 Helper.WriteLog(string.Format("Search user {0} in domain {1}", alias, domainName));
                 if (result != null)
                 {
@@ -209,15 +226,17 @@ namespace pribeTro
         {
             SearchResult result = null;
             String ADPath = "LDAP://" + domainName;
-            DirectorySearcher searcher = new DirectorySearcher(ADPath);
-            searcher.SearchScope = SearchScope.Subtree;
-            searcher.Filter = "(sAMAccountName=" + EscapeLdapFilterValue(alias) + ")";
-            int maxtryCount = 300;
-            while (result == null && maxtryCount > 0)
+            using (DirectorySearcher searcher = new DirectorySearcher(ADPath))
             {
-                result = searcher.FindOne();
-                maxtryCount--;
-                System.Threading.Thread.Sleep(1000);
+                searcher.SearchScope = SearchScope.Subtree;
+                searcher.Filter = "(sAMAccountName=" + EscapeLdapFilterValue(alias) + ")";
+                int maxtryCount = 300;
+                while (result == null && maxtryCount > 0)
+                {
+                    result = searcher.FindOne();
+                    maxtryCount--;
+                    System.Threading.Thread.Sleep(1000);
+                }
             }
             
             if (null == result)
