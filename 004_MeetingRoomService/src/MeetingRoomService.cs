@@ -84,6 +84,8 @@ namespace MeetingRoomService
             conferenceSchedule.Mcus.Add(chatMcu);
             endpoint.ConferenceServices.BeginScheduleConference(conferenceSchedule, conferenceEndScheduled, endpoint.ConferenceServices);                      
             conferenceScheduleCompleted.WaitOne();  
+            endpoint.EndTerminate(endpoint.BeginTerminate(null, null));
+            platform.EndShutdown(platform.BeginShutdown(null, null));
             while (true)
             {
                 if (!string.IsNullOrWhiteSpace(meetingUrl))
@@ -92,7 +94,8 @@ namespace MeetingRoomService
                 }
                 else
                 {
-                    Thread.Sleep(1000);
+                    // The schedule callback has ended, so the address will not come.
+                    throw new InvalidOperationException("The conference was not scheduled or has no web address.");
                 }
             }            
             
@@ -115,10 +118,17 @@ namespace MeetingRoomService
             settings.AutomaticPresencePublicationEnabled = true;
             ClientPlatformSettings platformSettings = new ClientPlatformSettings("LYNCAPPLICATION", SipTransportType.Tls);
             CollaborationPlatform platform = new CollaborationPlatform(platformSettings);
+            platform.BeginStartup(platformEndStartup, platform);
+            platformStartupCompleted.WaitOne();
             currentEndPoint = new UserEndpoint(platform, settings);
+            currentEndPoint.BeginEstablish(endpointEndEstablish, currentEndPoint);
+            endpointInitCompleted.WaitOne();
             executedRemoveFiveYearMeetingCallback = false;                                    
-            currentEndPoint.ConferenceServices.BeginCancelConference(meetingId, RemoveFiveYearMeetingCallback, null);
+            IAsyncResult cancelResult = currentEndPoint.ConferenceServices.BeginCancelConference(meetingId, RemoveFiveYearMeetingCallback, null);
             while (executedRemoveFiveYearMeetingCallback == false) { }
+            currentEndPoint.EndTerminate(currentEndPoint.BeginTerminate(null, null));
+            platform.EndShutdown(platform.BeginShutdown(null, null));
+            currentEndPoint.ConferenceServices.EndCancelConference(cancelResult);
         }
 
         /// <summary>
@@ -147,11 +157,17 @@ namespace MeetingRoomService
             settings.AutomaticPresencePublicationEnabled = true;
             ClientPlatformSettings platformSettings = new ClientPlatformSettings("LYNCAPPLICATION", SipTransportType.Tls);
             CollaborationPlatform platform = new CollaborationPlatform(platformSettings);
+            platform.BeginStartup(platformEndStartup, platform);
+            platformStartupCompleted.WaitOne();
             currentEndPoint = new UserEndpoint(platform, settings);
+            currentEndPoint.BeginEstablish(endpointEndEstablish, currentEndPoint);
+            endpointInitCompleted.WaitOne();
             executedGetConferenceCallback = false;
             
             currentEndPoint.ConferenceServices.BeginGetConference(meetingId, GetConferenceCallback, null);
             while (executedGetConferenceCallback == false) { }
+            currentEndPoint.EndTerminate(currentEndPoint.BeginTerminate(null, null));
+            platform.EndShutdown(platform.BeginShutdown(null, null));
             return isMeetingActived;
         }
 

@@ -1,6 +1,8 @@
 // Stand-in for UCMA 4.0 (Microsoft.Rtc.Collaboration), whose server, Lync Server, can't be had
 // here. It holds only the types and members that MeetingRoomService uses, and keeps the
-// conferences that it schedules for the life of the process, as the server would.
+// conferences that it schedules and the endpoints that it registers for the life of the process,
+// as the server would: an endpoint works only on a started platform, conference services only on
+// an established endpoint, and a user has at most eight endpoints registered at once.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -29,16 +31,41 @@ namespace Microsoft.Rtc.Collaboration
 
     public class CollaborationPlatform
     {
+        internal readonly List<UserEndpoint> Endpoints = new List<UserEndpoint>();
+        internal bool Started;
+
         public CollaborationPlatform(ClientPlatformSettings platformSettings)
         {
         }
 
         public IAsyncResult BeginStartup(AsyncCallback userCallback, object state)
         {
-            return CompletedResult.Run(() => null, userCallback, state);
+            return CompletedResult.Run(() =>
+            {
+                Started = true;
+                return null;
+            }, userCallback, state);
         }
 
         public void EndStartup(IAsyncResult result)
+        {
+            CompletedResult.End(result);
+        }
+
+        /// <summary>
+        /// Terminates the platform's endpoints, then stops it.
+        /// </summary>
+        public IAsyncResult BeginShutdown(AsyncCallback userCallback, object state)
+        {
+            return CompletedResult.Run(() =>
+            {
+                Endpoints.ForEach(endpoint => endpoint.Terminate());
+                Started = false;
+                return null;
+            }, userCallback, state);
+        }
+
+        public void EndShutdown(IAsyncResult result)
         {
             CompletedResult.End(result);
         }
@@ -60,21 +87,78 @@ namespace Microsoft.Rtc.Collaboration
 
     public class UserEndpoint
     {
+        private const int MaxEndpointsPerUser = 8;
+        private static readonly Dictionary<string, int> registeredEndpoints = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        private readonly CollaborationPlatform platform;
+        private readonly string ownerUri;
+
         public UserEndpoint(CollaborationPlatform platform, UserEndpointSettings settings)
         {
-            ConferenceServices = new ConferenceServices(settings.OwnerUri);
+            this.platform = platform;
+            ownerUri = settings.OwnerUri;
+            platform.Endpoints.Add(this);
+            ConferenceServices = new ConferenceServices(this, settings.OwnerUri);
         }
+
+        internal bool Established { get; private set; }
 
         public ConferenceServices ConferenceServices { get; private set; }
 
+        /// <summary>
+        /// Registers the endpoint's user, as the server does when it takes the endpoint.
+        /// </summary>
         public IAsyncResult BeginEstablish(AsyncCallback userCallback, object state)
         {
-            return CompletedResult.Run(() => null, userCallback, state);
+            return CompletedResult.Run(() =>
+            {
+                if (!platform.Started)
+                {
+                    throw new InvalidOperationException("The platform has not been started.");
+                }
+                lock (registeredEndpoints)
+                {
+                    int count;
+                    registeredEndpoints.TryGetValue(ownerUri, out count);
+                    if (count >= MaxEndpointsPerUser)
+                    {
+                        throw new InvalidOperationException(ownerUri + " already has " + count + " registered endpoints.");
+                    }
+                    registeredEndpoints[ownerUri] = count + 1;
+                }
+                Established = true;
+                return null;
+            }, userCallback, state);
         }
 
         public void EndEstablish(IAsyncResult result)
         {
             CompletedResult.End(result);
+        }
+
+        public IAsyncResult BeginTerminate(AsyncCallback userCallback, object state)
+        {
+            return CompletedResult.Run(() =>
+            {
+                Terminate();
+                return null;
+            }, userCallback, state);
+        }
+
+        public void EndTerminate(IAsyncResult result)
+        {
+            CompletedResult.End(result);
+        }
+
+        internal void Terminate()
+        {
+            lock (registeredEndpoints)
+            {
+                if (Established)
+                {
+                    registeredEndpoints[ownerUri]--;
+                    Established = false;
+                }
+            }
         }
     }
 
@@ -216,10 +300,12 @@ namespace Microsoft.Rtc.Collaboration.ConferenceManagement
     public class ConferenceServices
     {
         private static readonly Dictionary<string, Conference> conferences = new Dictionary<string, Conference>();
+        private readonly UserEndpoint endpoint;
         private readonly string ownerUri;
 
-        internal ConferenceServices(string ownerUri)
+        internal ConferenceServices(UserEndpoint endpoint, string ownerUri)
         {
+            this.endpoint = endpoint;
             this.ownerUri = ownerUri;
         }
 
@@ -235,7 +321,11 @@ namespace Microsoft.Rtc.Collaboration.ConferenceManagement
 
         public IAsyncResult BeginGetConference(string conferenceId, AsyncCallback userCallback, object state)
         {
-            return CompletedResult.Run(() => Find(conferenceId), userCallback, state);
+            return CompletedResult.Run(() =>
+            {
+                EnsureEstablished();
+                return Find(conferenceId);
+            }, userCallback, state);
         }
 
         public Conference EndGetConference(IAsyncResult result)
@@ -247,6 +337,7 @@ namespace Microsoft.Rtc.Collaboration.ConferenceManagement
         {
             return CompletedResult.Run(() =>
             {
+                EnsureEstablished();
                 lock (conferences)
                 {
                     conferences.Remove(Find(conferenceId).ConferenceId);
@@ -263,6 +354,7 @@ namespace Microsoft.Rtc.Collaboration.ConferenceManagement
         private Conference Schedule(ConferenceScheduleInformation information)
         {
             // sip:user@domain gives https://meet.domain/user/<conference id>
+            EnsureEstablished();
             string[] owner = ownerUri.Substring(ownerUri.IndexOf(':') + 1).Split('@');
             Conference conference = new Conference();
             conference.OrganizerUri = ownerUri;
@@ -278,6 +370,14 @@ namespace Microsoft.Rtc.Collaboration.ConferenceManagement
             }
             conference.WebUrl = "https://meet." + owner[1] + "/" + owner[0] + "/" + conference.ConferenceId;
             return conference;
+        }
+
+        private void EnsureEstablished()
+        {
+            if (!endpoint.Established)
+            {
+                throw new InvalidOperationException("The endpoint is not established.");
+            }
         }
 
         private static Conference Find(string conferenceId)

@@ -42,6 +42,22 @@ namespace MeetingRoomService.Tests
         }
 
         [Fact]
+        public void EveryCallEndsItsEndpoint()
+        {
+            IMeetingRoomService service = Connect();
+            const string sip = "sip:ann@contoso.com";
+
+            // The server takes at most eight endpoints of one user at a time.
+            for (int i = 0; i < 9; i++)
+            {
+                string url = service.CreateFiveYearMeeting("ann#Daily", Password, LyncServer, Domain, sip);
+                string meetingId = url.Substring(url.LastIndexOf('/') + 1);
+                Assert.True(service.IsMeetingActived(sip, LyncServer, "ann", Password, Domain, meetingId));
+                service.RemoveFiveYearMeeting("ann", Password, LyncServer, Domain, sip, meetingId);
+            }
+        }
+
+        [Fact]
         public void UserNameWithoutMeetingNameIsAFault()
         {
             Assert.ThrowsAny<FaultException>(() => Connect().CreateFiveYearMeeting("admin", Password, LyncServer, Domain, Sip));
