@@ -175,7 +175,7 @@ namespace ChatRoomService
             runspace.Open();
             var pipeline = runspace.CreatePipeline();
             pipeline.Commands.AddScript(script, true);
-            var result = pipeline.Invoke();
+            var result = InvokePipeline(runspace, pipeline);
             string errorMesage = string.Empty;
             if (pipeline.HadErrors)
             {
@@ -222,7 +222,7 @@ namespace ChatRoomService
             }
             //执行PowerShell
             pipeline.Commands.Add(newCommand);
-            var result = pipeline.Invoke();
+            var result = InvokePipeline(runspace, pipeline);
             string errorMesage = string.Empty;
             //如果有错误，记录日志，重试，重试次数最大为30次
             if (pipeline.HadErrors)
@@ -247,6 +247,22 @@ namespace ChatRoomService
             }
             return result;
             
+        }
+
+        /// <summary>
+        /// A terminating error closes the runspace before it reaches the caller.
+        /// </summary>
+        private static Collection<PSObject> InvokePipeline(Runspace runspace, Pipeline pipeline)
+        {
+            try
+            {
+                return pipeline.Invoke();
+            }
+            catch
+            {
+                runspace.Close();
+                throw;
+            }
         }
 
         StringBuilder logBuilder = new StringBuilder();
