@@ -43,9 +43,9 @@ namespace ChatRoomService
             AppendLog("roomId:" + id);
             var addInName = "AddIn" + id;
             var roomId = pool + "\\" + id;
-            PSObject addinResult = CreateAddIn(addInName, pool, spaceUrl);
-            PSObject chatRoomCreateResult = CreateChatRoom(id, pool, category, addInName);
-            PSObject chatRoomSetResult = SetMemebersOfChatRoom(roomId, adminGroupPath, memberGroupPath);
+            CreateAddIn(addInName, pool, spaceUrl);
+            CreateChatRoom(id, pool, category, addInName);
+            SetMemebersOfChatRoom(roomId, adminGroupPath, memberGroupPath);
             WriteLog(logBuilder);
             return string.Empty;
 
@@ -62,7 +62,7 @@ namespace ChatRoomService
             AppendLog("roomId:" + id);
             var roomId = pool + "\\" + id;
             WriteLog(logBuilder);
-            PSObject chatRoomSetResult = SetMemebersOfChatRoom(roomId, adminGroupPath, memberGroupPath);
+            SetMemebersOfChatRoom(roomId, adminGroupPath, memberGroupPath);
         }
 
 
@@ -81,8 +81,7 @@ namespace ChatRoomService
             psParameters.Add("PersistentChatPoolFqdn", pool);
             psParameters.Add("Url", spaceUrl);
             var command = "New-CsPersistentChatAddIn";
-            var result = RunLyncPowerShell(command, psParameters, 0).First();
-            return result;
+            return RunLyncPowerShell(command, psParameters, 0).First();
         }
 
 
@@ -104,8 +103,7 @@ namespace ChatRoomService
             psParameters.Add("AddIn", addIn);
 
             var command = "New-CsPersistentChatRoom";
-            var result = RunLyncPowerShell(command, psParameters, 0).First();
-            return result;
+            return RunLyncPowerShell(command, psParameters, 0).First();
         }
 
 
@@ -123,8 +121,7 @@ namespace ChatRoomService
             psParameters.Add("Managers", managers ?? "");
             psParameters.Add("Members", members ?? "");
             var command = "Set-CsPersistentChatRoom";
-            var result = RunLyncPowerShell(command, psParameters, 0).First();
-            return result;
+            return RunLyncPowerShell(command, psParameters, 0).First();
         }
 
         public void RemovePersistentChatRoom(string roomUrl)
@@ -136,11 +133,11 @@ namespace ChatRoomService
             RunLyncPowerShell(script);
             //删除AddIn
             Dictionary<string, string> psParameters = new Dictionary<string, string>();
-            var command2 = "Remove-CsPersistentChatAddin";
-            string[] arr = roomUrl.Split("\\".ToCharArray());
-            var appInID = arr[0] + "\\AddIn" + arr[1];
-            psParameters.Add("Identity", appInID);
-            RunLyncPowerShell(command2, psParameters, 0);
+            var removeAddInCommand = "Remove-CsPersistentChatAddin";
+            string[] roomUrlParts = roomUrl.Split("\\".ToCharArray());
+            var addInId = roomUrlParts[0] + "\\AddIn" + roomUrlParts[1];
+            psParameters.Add("Identity", addInId);
+            RunLyncPowerShell(removeAddInCommand, psParameters, 0);
             WriteLog(logBuilder);
         }
 
@@ -266,7 +263,7 @@ namespace ChatRoomService
         }
 
         StringBuilder logBuilder = new StringBuilder();
-        object lookOject2 = new object();
+        object logBuilderLock = new object();
         static object lockObject = new object();
 
         public static void WriteLog(StringBuilder logBuilder)
@@ -276,8 +273,8 @@ namespace ChatRoomService
                 string logMessage = logBuilder.ToString();
                 logBuilder.Clear();
                 string folderPath = HostingEnvironment.ApplicationPhysicalPath;
-                string destDirectory = Path.Combine(folderPath, DateTime.Now.ToString("yyyy_MM_dd") + "_Log.txt");
-                File.AppendAllText(destDirectory, logMessage);
+                string logFilePath = Path.Combine(folderPath, DateTime.Now.ToString("yyyy_MM_dd") + "_Log.txt");
+                File.AppendAllText(logFilePath, logMessage);
             }
         }
 
@@ -287,7 +284,7 @@ namespace ChatRoomService
         /// <param name="logMessage"></param>
         private void AppendLog(string logMessage)
         {
-            lock (lookOject2)
+            lock (logBuilderLock)
             {
                 logBuilder.Append(DateTime.Now.ToString("HH:mm:ss") + ":" + logMessage);
                 logBuilder.AppendLine();
