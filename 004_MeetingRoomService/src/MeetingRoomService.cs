@@ -86,18 +86,11 @@ namespace MeetingRoomService
             conferenceScheduleCompleted.WaitOne();  
             endpoint.EndTerminate(endpoint.BeginTerminate(null, null));
             platform.EndShutdown(platform.BeginShutdown(null, null));
-            while (true)
+            if (string.IsNullOrWhiteSpace(meetingUrl))
             {
-                if (!string.IsNullOrWhiteSpace(meetingUrl))
-                {
-                    break;
-                }
-                else
-                {
-                    // The schedule callback has ended, so the address will not come.
-                    throw new InvalidOperationException("The conference was not scheduled or has no web address.");
-                }
-            }            
+                // The schedule callback has ended, so the address will not come.
+                throw new InvalidOperationException("The conference was not scheduled or has no web address.");
+            }
             
             return meetingUrl;
         }
@@ -202,11 +195,6 @@ namespace MeetingRoomService
                 CollaborationPlatform platform = ar.AsyncState as CollaborationPlatform;
                 platform.EndStartup(ar);
             }
-            catch
-            {
-                throw;
-            }
-
             finally
             {
                 platformStartupCompleted.Set();
@@ -220,11 +208,6 @@ namespace MeetingRoomService
                 UserEndpoint endpoint = ar.AsyncState as UserEndpoint;
                 endpoint.EndEstablish(ar);
             }
-            catch
-            {
-                throw;
-            }
-
             finally
             {
                 endpointInitCompleted.Set();
@@ -239,11 +222,6 @@ namespace MeetingRoomService
                 Conference conference = conferenceServices.EndScheduleConference(ar);
                 meetingUrl = conference.WebUrl;                
             }
-            catch
-            {
-                throw;
-            }
-
             finally
             {
                 conferenceScheduleCompleted.Set();

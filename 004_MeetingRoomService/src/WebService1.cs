@@ -23,8 +23,8 @@ namespace MeetingRoomService
         [WebMethod]
         public string CreateFiveYearMeeting(string userName, string password, string lyncServer, string domain, string userSIP)
         {
-            MeetingRoomService mts = new MeetingRoomService();
-            return mts.CreateFiveYearMeeting(userName,password,lyncServer,domain,userSIP);
+            MeetingRoomService meetingRoomService = new MeetingRoomService();
+            return meetingRoomService.CreateFiveYearMeeting(userName,password,lyncServer,domain,userSIP);
         }        
 
         [WebMethod]
