@@ -116,8 +116,7 @@ namespace alveZa
             SPWebTemplateCollection templates = site.GetWebTemplates(Convert.ToUInt32(System.Globalization.CultureInfo.CurrentCulture.LCID));
             // Returns null when no template of that name exists for the current culture's
             // language.
-            var template = templates[templateName];
-            return template;
+            return templates[templateName];
         }
 
 
@@ -188,9 +187,9 @@ namespace alveZa
                                       System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                         System.Xml.XmlNode node = nodeInfo.GetValue(listView, null) as System.Xml.XmlNode;
 
-                        var toobarNode = node.SelectSingleNode("Toolbar");
+                        var toolbarNode = node.SelectSingleNode("Toolbar");
                         // Throws if the view XML has no Toolbar node or Type attribute.
-                        toobarNode.Attributes["Type"].Value = "ShowToolbar";
+                        toolbarNode.Attributes["Type"].Value = "ShowToolbar";
 
                         listView.Update();
 

@@ -42,7 +42,7 @@ namespace pribeTro
                 }
                 catch (System.Exception ex)
                 {
-                    System.Console.WriteLine(ex.Message.ToString());
+                    System.Console.WriteLine(ex.Message);
                     throw;
                 }
             }
@@ -77,7 +77,7 @@ namespace pribeTro
                 }
                 catch (System.Exception ex)
                 {
-                    System.Console.WriteLine(ex.Message.ToString());
+                    System.Console.WriteLine(ex.Message);
                 }
             }
             else
@@ -98,9 +98,9 @@ namespace pribeTro
             {
                 userDn = userDn.Replace("LDAP://", "");
                 groupDn = groupDn.Replace("LDAP://", "");
-                string[] userDN = userDn.Split("/".ToArray());
-                if (userDN.Length == 2) {
-                    userDn = userDN[1];
+                string[] userDnParts = userDn.Split("/".ToArray());
+                if (userDnParts.Length == 2) {
+                    userDn = userDnParts[1];
                 }
                 using (DirectoryEntry myGroup = new DirectoryEntry("LDAP://" + groupDn))
                 {
@@ -128,10 +128,10 @@ namespace pribeTro
             {
                 userDn = userDn.Replace("LDAP://", "");
                 groupDn = groupDn.Replace("LDAP://", "");
-                string[] userDN = userDn.Split("/".ToArray());
-                if (userDN.Length == 2)
+                string[] userDnParts = userDn.Split("/".ToArray());
+                if (userDnParts.Length == 2)
                 {
-                    userDn = userDN[1];
+                    userDn = userDnParts[1];
                 }
 
                 using (DirectoryEntry myGroup = new DirectoryEntry("LDAP://" + groupDn))
@@ -182,8 +182,7 @@ namespace pribeTro
                 return SearchADByAliasInDomains(alias, list);
             }
             else {
-                DirectoryEntry entry = result.GetDirectoryEntry();
-                return entry; 
+                return result.GetDirectoryEntry();
             }
         }
 
@@ -244,8 +243,7 @@ namespace pribeTro
                 throw new Exception("在域" + domainName + "中找不到帐号为" + alias + "的对象");
             }
 
-            DirectoryEntry entry = result.GetDirectoryEntry();
-            return entry;
+            return result.GetDirectoryEntry();
         }
 
         /// <summary>

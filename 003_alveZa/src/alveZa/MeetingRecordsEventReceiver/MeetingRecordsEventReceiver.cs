@@ -24,16 +24,16 @@ namespace alveZa.MeetingRecordsEventReceiver
                 return;
             }
             //上传格式控制
-            string[] fomats = new string[] { "wmv", "wma", "avi", "mpg", "mp3", "mp4" };
+            string[] formats = new string[] { "wmv", "wma", "avi", "mpg", "mp3", "mp4" };
             string url = properties.BeforeUrl;
             // The extension is whatever follows the last dot, with case kept, so "a.MP4" gives
             // "MP4" and is refused. A name with no dot yields the whole file name, which is also
             // refused.
-            string str = url.Substring(url.LastIndexOf('.') + 1);
-            List<string> format = new List<string>(fomats);
+            string extension = url.Substring(url.LastIndexOf('.') + 1);
+            List<string> formatList = new List<string>(formats);
             // Setting Cancel with ErrorMessage stops the upload, and the message is shown to the
             // user.
-            if (!format.Contains(str))
+            if (!formatList.Contains(extension))
             {
                 properties.ErrorMessage = "对不起，只允许上传 wmv;wma;avi;mpg;mp3;mp4";
                 properties.Cancel = true;

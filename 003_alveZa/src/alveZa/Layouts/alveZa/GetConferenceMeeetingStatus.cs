@@ -30,7 +30,6 @@ namespace alveZa.Layouts.alveZa
         {
             // A missing meetingId arrives here as null and is passed to the service unchanged.
             string meetingId = context.Request.QueryString["meetingId"];
-            var spc = SPContext.Current;
             context.Response.ContentType = "application/json";
             JavaScriptSerializer jsonHelper = new JavaScriptSerializer();
 
