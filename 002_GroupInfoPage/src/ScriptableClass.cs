@@ -73,8 +73,8 @@ namespace GroupInfoPage
             MainPage mainPage = (MainPage)Application.Current.RootVisual;
 
             mainPage.lyncUsers = users.Split("#".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            string[] lyncUsers = ((MainPage)Application.Current.RootVisual).lyncUsers;
-            ((MainPage)Application.Current.RootVisual).lyncUserStatus = new ContactAvailability[lyncUsers.Length];
+            string[] lyncUsers = mainPage.lyncUsers;
+            mainPage.lyncUserStatus = new ContactAvailability[lyncUsers.Length];
 
             for (int i = 0; i < lyncUsers.Length; i++)
             {
@@ -83,7 +83,7 @@ namespace GroupInfoPage
 
                 ContactAvailability status = (ContactAvailability)lyncUser.GetContactInformation(ContactInformationType.Availability);
 
-                ((MainPage)Application.Current.RootVisual).lyncUserStatus[i] = status;
+                mainPage.lyncUserStatus[i] = status;
             }
 
             mainPage.RenderChatMemberPresenceIndicator(lyncUsers);
@@ -147,7 +147,7 @@ namespace GroupInfoPage
                 LogMessageToHtmlWindow("Start meeting:" + lyncConference);
                 // The Automation object is passed as state so the callback can call
                 // EndStartConversation on the same instance.
-                IAsyncResult func = lyncAutomation.BeginStartConversation(lyncConference, 0L, StartConversation_Callback, lyncAutomation);
+                lyncAutomation.BeginStartConversation(lyncConference, 0L, StartConversation_Callback, lyncAutomation);
             }
             catch (Exception ex)
             {
@@ -170,7 +170,6 @@ namespace GroupInfoPage
             System.Threading.Thread.Sleep(5000);
 
             LogMessageToHtmlWindow("devuser:start loop the lync users");
-            string[] liveIdParticipants = startConversationUsers;
 
             // Entries must use the same URI form as the client, including any scheme prefix, or
             // the current user is not skipped.
@@ -178,7 +177,7 @@ namespace GroupInfoPage
 
 
             LogMessageToHtmlWindow("start loop the lync users");
-            foreach (string sip in liveIdParticipants)
+            foreach (string sip in startConversationUsers)
             {
                 LogMessageToHtmlWindow("adding " + sip);
                 //Skip the current user
@@ -227,8 +226,8 @@ namespace GroupInfoPage
             if (exists)
             {
                 // if sllog doesn't exist then create it
-                var exists1 = (bool)window.Eval("typeof(sllog) == 'undefined'");
-                if (exists1)
+                var sllogUndefined = (bool)window.Eval("typeof(sllog) == 'undefined'");
+                if (sllogUndefined)
                 {
                     var sllogContent = "function sllog(msg) { console.log(msg); }";
                     // execScript or indirect eval defines sllog at global scope, where later Eval
