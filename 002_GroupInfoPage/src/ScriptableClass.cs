@@ -248,15 +248,7 @@ namespace GroupInfoPage
                 var logger = window.Eval("sllog") as ScriptObject;
                 if (logger != null)
                 {
-                    var dispatcher = Deployment.Current.Dispatcher;
-                    if (!dispatcher.CheckAccess())
-                    {
-                        dispatcher.BeginInvoke(() => logger.InvokeSelf(output));
-                    }
-                    else
-                    {
-                        logger.InvokeSelf(output);
-                    }
+                    logger.InvokeSelf(output);
                 }
             }
 
